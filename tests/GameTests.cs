@@ -58,6 +58,14 @@ public class GameTests {
 		Heard();
 	}
 
+	// the end screen, once the camera is on it: the mode's title, then the score or time
+	string EndScreen(string title, string score){
+		string screen = Engine.Show();
+		Assert.Contains("text \"" + title + "\" 6 2", screen);
+		Assert.Matches("text \"" + score + "\" 6 1", screen);
+		return screen;
+	}
+
 	void Lose(){
 		Tap("buttonWhite");
 		Engine.Wait(2f);
@@ -111,11 +119,9 @@ public class GameTests {
 			Tap("buttonBlack");
 		}
 		Engine.Wait(2f);
-		string screen = Engine.Show();
+		string screen = EndScreen("YOUR SCORE", "1[01][.0-9]*''");
 		float best = (float)Math.Round(PlayerPrefs.GetFloat("BestTime"), 2);
 		Assert.InRange(best, 10f, 12f);
-		Assert.Contains("text \"YOUR SCORE\" 6 2", screen);
-		Assert.Matches("text \"1[01][.0-9]*''\" 6 1", screen);
 		Assert.Contains("text \"Best " + best + "''\" 6 0", screen);
 		Assert.Contains("object bgRed", screen);
 
@@ -141,9 +147,7 @@ public class GameTests {
 		Assert.InRange(Scrolled() - first, 0.1f, 0.2f);
 		Engine.Wait(3f);
 		Assert.Contains("sound ErrorSound", Heard());
-		string screen = Engine.Show();
-		Assert.Contains("text \"YOUR SCORE\" 6 2", screen);
-		Assert.Matches("text \"1[0-9]\" 6 1", screen);
+		EndScreen("YOUR SCORE", "1[0-9]");
 	}
 
 	[Fact]
@@ -155,9 +159,7 @@ public class GameTests {
 		Engine.Wait(40f);
 		Assert.Contains("text \"3\" 0 4.2", Engine.Show());
 		Lose();
-		string screen = Engine.Show();
-		Assert.Contains("text \"Free Play\" 6 2", screen);
-		Assert.Contains("text \"3\" 6 1", screen);
+		EndScreen("Free Play", "3");
 	}
 
 	[Fact]
@@ -168,9 +170,7 @@ public class GameTests {
 		Engine.Wait(29.5f);
 		Assert.Contains("text \"0.", Engine.Show());
 		Engine.Wait(2f);
-		string screen = Engine.Show();
-		Assert.Contains("text \"Zen Mode\" 6 2", screen);
-		Assert.Contains("text \"1\" 6 1", screen);
+		EndScreen("Zen Mode", "1");
 	}
 
 	[Fact]
@@ -182,9 +182,7 @@ public class GameTests {
 		string timer = Engine.Show().Split('\n').First(l => l.EndsWith(" 0 4.2")).Split('"')[1].TrimEnd('\'');
 		Assert.InRange(float.Parse(timer, CultureInfo.InvariantCulture), 10f, 11f);
 		Engine.Wait(13f);
-		string screen = Engine.Show();
-		Assert.Contains("text \"Relay Mode\" 6 2", screen);
-		Assert.Contains("text \"50\" 6 1", screen);
+		EndScreen("Relay Mode", "50");
 	}
 
 	[Fact]
@@ -195,7 +193,7 @@ public class GameTests {
 		Assert.Equal(new[] { "ErrorSound" }, Sounds());
 		Assert.Contains("object buttonWrong(Clone) " + white + " -1.25", Engine.Show());
 		Engine.Wait(2f);
-		Assert.Contains("text \"Level Failed\" 6 1", Engine.Show());
+		EndScreen("YOUR SCORE", "Level Failed");
 	}
 
 	[Fact]
@@ -212,7 +210,7 @@ public class GameTests {
 		Play("Free");
 		Tap("buttonBlack");
 		Lose();
-		string screen = Engine.Show();
+		string screen = EndScreen("Free Play", "1");
 		Assert.Contains("text \"BEST 1\" 6 0", screen);
 		Assert.DoesNotContain("object bgRed", screen);
 		Assert.Equal(1f, PlayerPrefs.GetFloat("HighScoreFree"));
@@ -231,7 +229,7 @@ public class GameTests {
 		ClickOn("Free");
 		Engine.Wait(1.5f);
 		Lose();
-		screen = Engine.Show();
+		screen = EndScreen("Free Play", "0");
 		Assert.Contains("text \"BEST 1\" 6 0", screen);
 		Assert.Contains("object bgRed", screen);
 		Assert.Contains("full-screen ad shows", Heard());
