@@ -28,15 +28,24 @@ public class GameTests {
 		return Heard().Split('\n').Where(l => l.StartsWith("sound ")).Select(l => l.Substring(6).Trim()).ToArray();
 	}
 
+	// the screen's line of that object, in the row y when one is given
+	string Line(string name, string y = null){
+		return Engine.Show().Split('\n').First(l => l.StartsWith("object " + name + " ") && (y == null || l.EndsWith(" " + y)));
+	}
+
 	void ClickOn(string name, string y = null){
-		string[] at = Engine.Show().Split('\n').First(l => l.StartsWith("object " + name + " ") && (y == null || l.EndsWith(" " + y))).Split(' ');
-		Engine.Click(float.Parse(at[2], CultureInfo.InvariantCulture), float.Parse(at[3], CultureInfo.InvariantCulture));
+		string line = Line(name, y);
+		Engine.Click(X(line), Y(line));
 	}
 
 	// a tap on the tile of the row to play, then the time its row takes to slide down
 	void Tap(string tile){
 		ClickOn(tile + "(Clone)", "-1.25");
 		Engine.Wait(0.15f);
+	}
+
+	static float X(string line){
+		return float.Parse(line.Split(' ')[2], CultureInfo.InvariantCulture);
 	}
 
 	static float Y(string line){
@@ -140,8 +149,8 @@ public class GameTests {
 		Tap("buttonBlack");
 		float first = Scrolled();
 		for(int i = 0; i < 40; i++){
-			string[] black = Engine.Show().Split('\n').Where(l => l.StartsWith("object buttonBlack") && Y(l) > -2f).OrderBy(Y).First().Split(' ');
-			Engine.Click(float.Parse(black[2], CultureInfo.InvariantCulture), Y(string.Join(" ", black)));
+			string black = Engine.Show().Split('\n').Where(l => l.StartsWith("object buttonBlack") && Y(l) > -2f).OrderBy(Y).First();
+			Engine.Click(X(black), Y(black));
 			Engine.Wait(0.1f);
 		}
 		Assert.InRange(Scrolled() - first, 0.1f, 0.2f);
@@ -188,7 +197,7 @@ public class GameTests {
 	[Fact]
 	public void AWhiteTapEndsTheGameWithTheRedTileAndLevelFailed(){
 		Play("Classic");
-		string white = Engine.Show().Split('\n').First(l => l.StartsWith("object buttonWhite(Clone) ") && l.EndsWith(" -1.25")).Split(' ')[2];
+		string white = Line("buttonWhite(Clone)", "-1.25").Split(' ')[2];
 		Tap("buttonWhite");
 		Assert.Equal(new[] { "ErrorSound" }, Sounds());
 		Assert.Contains("object buttonWrong(Clone) " + white + " -1.25", Engine.Show());
