@@ -119,6 +119,19 @@ public class GameTests {
 		Assert.NotEqual(new[] { "ComboSound1", "ComboSound2", "ComboSound3" }, Sounds());
 		Engine.Wait(1f);
 		Assert.Matches("object buttonBlack\\(Clone\\) [-.0-9]+ -3.75", Engine.Show());
+
+		// with every song switched off, a game still starts and plays
+		Engine.Key(KeyCode.Escape);
+		Engine.Wait(0.1f);
+		ClickOn("More");
+		Engine.Wait(1f);
+		Engine.Toggle("Ode to Joy");
+		Engine.Toggle("Twinkle Twinkle");
+		ClickOn("Back");
+		Engine.Wait(1f);
+		Play("Classic");
+		Tap("buttonBlack");
+		Assert.Single(Sounds());
 	}
 
 	[Fact]

@@ -102,7 +102,7 @@ public class StageScript : MonoBehaviour {
 
 		Debug.Log("random song get= " + startFrom);
 
-		if(!FindObjectOfType<SongHandler>().getSongEnableNum(startFrom - 1)){
+		if(!FindObjectOfType<SongHandler>().getSongEnableNum(startFrom - 1) && System.Array.IndexOf(FindObjectOfType<SongHandler>().getSongEnables(), true) >= 0){
 			Debug.LogWarning("song " + startFrom + " disabled, setting another random song");
 			setRandomSong();
 		}

@@ -109,12 +109,14 @@ public class TilePressedScript : MonoBehaviour {
 					GlobalScript.Instance.setGameOverPos(transform.position);
 					ShowGameOver();
 					LeanTween.move(cont.gameObject, new Vector2(cont.position.x, cont.position.y - transform.position.y - 3.75f), 0.2f).setEase(LeanTweenType.easeOutSine);
+					pressed = true;
 				}
 			}
 		}
 
 		if(isEnd){
-			if(transform.position.y < -3f){
+			if(transform.position.y < -3f && !pressed){
+				pressed = true;
 				theStage.isLostLevel = false;
 				SoundEffectsHelper.Instance.MakePianoSound("7");
 				Transform gameOverInterface = GlobalScript.Instance.gameOverInterfacePrefab;
