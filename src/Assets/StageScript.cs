@@ -63,7 +63,7 @@ public class StageScript : MonoBehaviour {
 		generateStartTile();
 
 		//create 3 more tiles
-		for(int x=1, diameterNow = 4; x < diameterNow; x++){
+		for(int x=1; x < 4; x++){
 			generateRowOfTile(-3.75f + x * tileSize);
 		}
 		
@@ -116,7 +116,7 @@ public class StageScript : MonoBehaviour {
 		//playing sound and index control
 
 		if(cursorSound + 1 < song.Length){
-			soundPlayed = song[Mathf.RoundToInt(cursorSound)];
+			soundPlayed = song[cursorSound];
 			cursorSound++;
 		}
 		else {
@@ -140,13 +140,13 @@ public class StageScript : MonoBehaviour {
 
     public void generateRowOfTile(float posY){
     	int diameter = 4;
-    	float posWhite = Mathf.FloorToInt(Random.value * diameter);
+    	int posWhite = Mathf.FloorToInt(Random.value * diameter);
 
-    	for(int i = 0, _posWhite = (int)posWhite, _diameter = 4; i < _diameter; i++){
+    	for(int i = 0; i < diameter; i++){
     		Transform tombol;
     		float zIndex = 0;
 
-    		if(_posWhite == i){
+    		if(posWhite == i){
     			tombol = buttonBlack;
 				zIndex = -1f;
 			}
