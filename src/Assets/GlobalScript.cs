@@ -87,8 +87,8 @@ public class GlobalScript : MonoBehaviour {
 		}
 
 		if(gameType != 1){
-			GameEndScript theScore = FindObjectOfType<GameEndScript>();
-			Transform theRed = theScore.transform.FindChild("bgRed");
+			GameEndScript theEnd = FindObjectOfType<GameEndScript>();
+			Transform theRed = theEnd.transform.FindChild("bgRed");
 			Destroy(theRed.gameObject);
 		}
 	}

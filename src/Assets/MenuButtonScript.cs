@@ -8,12 +8,12 @@ public class MenuButtonScript : MonoBehaviour {
 	public bool zenMode;
 	public bool relayMode;
 	public bool moreButton;
-	private MenuScript theStage; 
+	private MenuScript theMenu; 
 
 
 	// Use this for initialization
 	void Start () {
-		theStage = FindObjectOfType<MenuScript>();
+		theMenu = FindObjectOfType<MenuScript>();
 
 		this.gameObject.AddComponent<BoxCollider2D>();
 
@@ -27,14 +27,14 @@ public class MenuButtonScript : MonoBehaviour {
 	void OnMouseUp(){
 
 		if(moreButton){
-			if(theStage.onMore){
+			if(theMenu.onMore){
 				hideMoreWindows();
 				LeanTween.move(Camera.main.gameObject, new Vector2(0f, 0f), 0.5f).setEase(LeanTweenType.easeOutSine);
-				theStage.onMore = false;
+				theMenu.onMore = false;
 			}
 			else {
 				LeanTween.move(Camera.main.gameObject, new Vector2(0f, -10f), 0.5f).setEase(LeanTweenType.easeOutSine).setOnComplete(showMoreWindows);
-				theStage.onMore = true;
+				theMenu.onMore = true;
 			}
 		}
 		else{
