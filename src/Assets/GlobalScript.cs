@@ -147,8 +147,7 @@ public class GlobalScript : MonoBehaviour {
 	}
 
 	public void createTextMesh(string text, Vector3 pos, int fontsize = 250){
-		TextMesh tempTextUI = textUI;
-		tempTextUI = Instantiate(tempTextUI);
+		TextMesh tempTextUI = Instantiate(textUI);
 		tempTextUI.transform.position = pos;
 		tempTextUI.fontSize = fontsize;
 		tempTextUI.text = text;
